@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using System.Data.OleDb;
-using CommonUtilities;
+using LANRAVO.CommonUtilities;
 using ChessBank;
 
 namespace ChessBank.Classes
