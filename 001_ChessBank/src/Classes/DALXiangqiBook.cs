@@ -65,7 +65,7 @@ namespace ChessBank.Classes
 
                AccessUtilities.ExecSQL(_ConnectionString, sSQL, parms);
 
-               if (iID == 0)
+               if (iID <= 0)
                {
                     // The new ID is read back as the largest ID, which holds only while no other
                     // row is inserted in between.
