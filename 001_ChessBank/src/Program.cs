@@ -71,7 +71,7 @@ namespace ChessBank
 		public static void FormKeyDown(object sender, KeyEventArgs e, Form frm)
 		{
 			// This program has no users, so the admin-only keys stay off.
-			// Interim: LANRAVO.CommonUtilities.CommonUtilities().FormKeyDown(sender, e, "ChessBank", frm) once the lookup library builds.
+			new LANRAVO.CommonUtilities.CommonUtilities().FormKeyDown(sender, e, "ChessBank", frm);
 		}
 
 		/// <summary>

@@ -1,11 +1,12 @@
 using System;
 using System.Windows.Forms;
 using LANRAVO.Security;
-using LANRAVO.Language;
-using LANRAVO.DBUtilities;
+using Language = CYRINO.Language;
+using DBUtilities = CYRINO.DBUtilities;
 using System.Security.Cryptography;
 using System.Data;
-using LANRAVO.GlobalUtilities;
+using GlobalUtilities = CYRINO.GlobalUtilities;
+using CYRINO.FormUtilities.CommonForms;
 using System.Collections;
 using System.DirectoryServices;
 
@@ -456,22 +457,19 @@ namespace LANRAVO.CommonUtilities
         public DataSet GetSharedInfo(int iLanguageID)
         {
             DataSet dst = null;  
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             // LEFT JOIN keeps shared-info rows that have no matching tblSharedInfo entry; in that
             // case SQLString, ColWidth and ColName are null.
             sSQLString = "SELECT t1.SharedValue, t1.FormName, t2.SQLString, t2.ColWidth, t1.Heading ,t2.ColName FROM dbo.tblSharedInfoLanguage t1 " +
                          " LEFT JOIN dbo.tblSharedInfo t2 ON t1.FormName = t2.FormName " +
                          " WHERE t1.LanguageID = " + iLanguageID.ToString() + " ORDER BY t1.SharedValue";
-            dst = dbu.GetSQLDataSet(sSQLString);
-            dbu = null;
+            dst = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString);
             return dst;
         }
 
         public DataTable GetAllCountry()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             // Rows with a null or blank name are left out, so the list holds no empty entries. The
             // other GetAll methods follow the same rule.
@@ -479,8 +477,7 @@ namespace LANRAVO.CommonUtilities
                         " FROM dbo.tblCountry " +
                         " WHERE NOT CountryName IS NULL AND RTRIM(LTRIM(CountryName)) <>'' " +
                         " ORDER BY CountryName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
 
@@ -488,14 +485,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllState()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT StateId ,StateName " +
                         " FROM dbo.tblState " +
                         " WHERE NOT StateName IS NULL AND RTRIM(LTRIM(StateName)) <>'' " +
                         " ORDER BY StateName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
 
@@ -503,14 +498,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllCity()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT CityId ,CityName " +
                         " FROM dbo.tblCity " +
                         " WHERE NOT CityName IS NULL AND RTRIM(LTRIM(CityName)) <>'' " +
                         " ORDER BY CityName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
 
@@ -520,14 +513,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllCity(int countryId)
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT CityId ,CityName " +
                         " FROM dbo.tblCity " +
                         " WHERE NOT CityName IS NULL AND RTRIM(LTRIM(CityName)) <>'' AND CountryID = " + countryId +
                         " ORDER BY CityName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
 
@@ -535,14 +526,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllDistrict()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT DistrictId ,DistrictName " +
                         " FROM dbo.tblDistrict " +
                         " WHERE NOT DistrictName IS NULL AND RTRIM(LTRIM(DistrictName)) <>'' " +
                         " ORDER BY DistrictName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
 
@@ -552,14 +541,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllDistrict(int cityID)
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT DistrictId ,DistrictName " +
                         " FROM dbo.tblDistrict " +
                         " WHERE NOT DistrictName IS NULL AND RTRIM(LTRIM(DistrictName)) <>'' AND CityID = " + cityID +
                         " ORDER BY DistrictName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
 
@@ -570,27 +557,23 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllSkillType()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT SkillTypeID, SkillTypeName " +
                         " FROM dbo.tblSkillType  " +
                         " WHERE NOT SkillTypeName IS NULL AND RTRIM(LTRIM(SkillTypeName)) <>'' " +
                         " ORDER BY SkillTypeName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         public DataTable GetSkillNameByType(int skillTypeID)
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT SkillID, SkillName " +
                         " FROM dbo.tblSkill t1 INNER JOIN dbo.tblSkillType t2 ON t1.SkillTypeID = t2.SkillTypeID" +
                         " WHERE NOT SkillName IS NULL AND RTRIM(LTRIM(SkillName)) <>'' AND t2.SkillTypeID = "+skillTypeID+
                         " ORDER BY SkillName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
           /// <summary>
@@ -600,14 +583,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllSkill()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT SkillID, SkillName " +
                         " FROM dbo.tblSkill  " +
                         " WHERE NOT SkillName IS NULL AND RTRIM(LTRIM(SkillName)) <>'' " +
                         " ORDER BY SkillName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -617,14 +598,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllSkillLevel()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT SkillLevelID, SkillLevelName " +
                         " FROM dbo.tblSkillLevel  " +
                         " WHERE NOT SkillLevelName IS NULL AND RTRIM(LTRIM(SkillLevelName)) <>'' " +
                         " ORDER BY LevelOrder";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -634,14 +613,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllFamilyRelationshipType()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT RelationshipID, RelationshipName " +
                         " FROM dbo.tblFamilyRelationshipType  " +
                         " WHERE NOT RelationshipName IS NULL AND RTRIM(LTRIM(RelationshipName)) <>'' " +
                         " ORDER BY RelationshipName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -651,14 +628,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllCareer()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT CareerID, CareerName " +
                         " FROM dbo.tblCareer  " +
                         " WHERE NOT CareerName IS NULL AND RTRIM(LTRIM(CareerName)) <>'' " +
                         " ORDER BY CareerName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
          /// <summary>
@@ -668,14 +643,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllSIAdjustType()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT SIAdjustTypeID, SIAdjustTypeName " +
                         " FROM dbo.tblSIAdjustType  " +
                         " WHERE NOT SIAdjustTypeName IS NULL AND RTRIM(LTRIM(SIAdjustTypeName)) <>'' " +
                         " ORDER BY SIAdjustTypeName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
          /// <summary>
@@ -685,14 +658,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllSchool()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT SchoolID, SchoolName " +
                         " FROM dbo.tblSchool  " +
                         " WHERE (LEN(ISNULL(SuggestStatus,'')) = 0 OR SuggestStatus = 'A') " +
                         " ORDER BY SchoolName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
          /// <summary>
@@ -702,14 +673,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllMajor()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT MajorID, MajorName " +
                         " FROM dbo.tblMajor  " +
                         " WHERE NOT MajorName IS NULL AND RTRIM(LTRIM(MajorName)) <>'' " +
                         " ORDER BY MajorName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
          /// <summary>
@@ -719,14 +688,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllDegree()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT DegreeID, DegreeName " +
                         " FROM dbo.tblDegree  " +
                         " WHERE NOT DegreeName IS NULL AND RTRIM(LTRIM(DegreeName)) <>'' " +
                         " ORDER BY DegreeName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         
@@ -737,14 +704,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllLeaveType()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT LeaveTypeID, LeaveTypeName " +
                         " FROM dbo.tblLeaveType  " +
                         " WHERE NOT LeaveTypeName IS NULL AND RTRIM(LTRIM(LeaveTypeName)) <>'' " +
                         " ORDER BY LeaveTypeName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -754,14 +719,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllTrainingCourse()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT CourseID, CourseName " +
                         " FROM dbo.tblTrainingCourse  " +
                         " WHERE NOT CourseName IS NULL AND RTRIM(LTRIM(CourseName)) <>'' " +
                         " ORDER BY CourseName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -771,15 +734,13 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllNationality()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             // The ID returned is CountryId, so a nationality is identified by its country's ID.
             sSQLString = "SELECT CountryId ,Nationality " +
                         " FROM dbo.tblCountry " +
                         " WHERE NOT Nationality IS NULL AND RTRIM(LTRIM(Nationality)) <>'' " +
                         " ORDER BY Nationality";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -789,14 +750,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllEthnic()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT EthnicId ,EthnicName " +
                         " FROM dbo.tblEthnic " +
                         " WHERE NOT EthnicName IS NULL AND RTRIM(LTRIM(EthnicName)) <>'' " +
                         " ORDER BY EthnicName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -806,14 +765,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllReligious()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT ReligiousID, ReligiousName " +
                         " FROM dbo.tblReligious  " +
                         " WHERE NOT ReligiousName IS NULL AND RTRIM(LTRIM(ReligiousName)) <>'' " +
                         " ORDER BY ReligiousName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -823,14 +780,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllEducationLevel()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT EducationLevelID, EducationLevelName " +
                         " FROM dbo.tblEducationLevel  " +
                         " WHERE NOT EducationLevelName IS NULL AND RTRIM(LTRIM(EducationLevelName)) <>'' " +
                         " ORDER BY EducationLevelName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -840,14 +795,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllMaritalStatus()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT MaritalStatusID, MaritalStatusName " +
                         " FROM dbo.tblMaritalStatus  " +
                         " WHERE NOT MaritalStatusName IS NULL AND RTRIM(LTRIM(MaritalStatusName)) <>'' " +
                         " ORDER BY MaritalStatusName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -857,14 +810,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllHospital()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT HospitalID, HospitalName  " +
                         " FROM dbo.tblHospital  " +
                         " WHERE NOT HospitalName IS NULL AND RTRIM(LTRIM(HospitalName)) <>'' " +
                         " ORDER BY HospitalName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -874,14 +825,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllSISickType()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT SISickTypeID, SISickTypeName  " +
                         " FROM dbo.tblSISickType  " +
                         " WHERE NOT SISickTypeName IS NULL AND RTRIM(LTRIM(SISickTypeName)) <>'' " +
                         " ORDER BY SISickTypeName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
         /// <summary>
@@ -891,14 +840,12 @@ namespace LANRAVO.CommonUtilities
         public DataTable GetAllSIMaternityType()
         {
             DataTable tbl = null;
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             string sSQLString = "";
             sSQLString = "SELECT SIMaternityTypeID, SIMaternityTypeName  " +
                         " FROM dbo.tblSIMaternityType  " +
                         " WHERE NOT SIMaternityTypeName IS NULL AND RTRIM(LTRIM(SIMaternityTypeName)) <>'' " +
                         " ORDER BY SIMaternityTypeName";
-            tbl = dbu.GetSQLDataTable(sSQLString);
-            dbu = null;
+            tbl = DBUtilities.DBUtilities.GetSQLDataSet(sSQLString).Tables[0];
             return tbl;
         }
 
@@ -930,12 +877,12 @@ namespace LANRAVO.CommonUtilities
             else if (e.Control && e.Shift && e.KeyCode == Keys.L && strAppUserName.ToLower().Equals("admin"))//ctrl+L (only admin accept)
             {
                 Language.Language lang = new Language.Language();
-                lang.LoadControlLanguage(strModuleName, frm);
+                lang.LoadControlLanguage(frm);
                 lang = null;
             }
             else if (e.Control && e.Shift && e.KeyCode == Keys.F)//ctrl+shift+f
             {
-                GlobalUtilities.GlobalUtilities.ShowMessageInformation("Hi, my name's " + frm.Name + ". Have a nice day!", "Form name");
+                GlobalUtilities.Utilities.ShowMessageInformation("Hi, my name's " + frm.Name + ". Have a nice day!", "Form name");
             }
             else if (e.KeyCode == Keys.F1)//f1
             {
@@ -1270,7 +1217,6 @@ namespace LANRAVO.CommonUtilities
             string strCode2 = "";
             string strSql = "";
 
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             DataSet dstData = null;
             // Editing and navigation keys are skipped so that Back or Delete can remove a
             // suggested suffix without it being filled in again at once.
@@ -1295,8 +1241,8 @@ namespace LANRAVO.CommonUtilities
                     // Table and column names are put into the SQL text as given, so callers must
                     // pass real identifiers; only the typed code goes through CDBStr.
                     strSql = "SELECT TOP 1 "+strIDColumnName+" ,"+strCodeColumnName+" FROM " + strTableName + " WHERE " + strCodeColumnName +
-                             " LIKE " + dbu.CDBStr(strCode + "%");
-                    dstData = dbu.GetSQLDataSet(strSql);
+                             " LIKE " + GlobalUtilities.Utilities.CDBStr(strCode + "%");
+                    dstData = DBUtilities.DBUtilities.GetSQLDataSet(strSql);
                     // When nothing matches, the text box keeps what the user typed and its Tag is
                     // not changed.
                     if (dstData.Tables[0].Rows.Count > 0)
@@ -1317,7 +1263,6 @@ namespace LANRAVO.CommonUtilities
                     break;
             }
             dstData = null;
-            dbu = null;
         }
         /// <summary>
         /// Call this function on key up to search fast on code column and set data to name column (one code - one name)
@@ -1329,7 +1274,6 @@ namespace LANRAVO.CommonUtilities
             string strCode2 = "";
             string strSql = "";
 
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             DataSet dstData = null;
             switch (e.KeyCode)
             {
@@ -1350,8 +1294,8 @@ namespace LANRAVO.CommonUtilities
                 default:
                     strCode = txtCode.Text;
                     strSql = "SELECT TOP 1 " + strIDColumnName + " ," + strCodeColumnName + " ," + strNameColumnName + " FROM " + strTableName + " WHERE " + strCodeColumnName +
-                             " LIKE " + dbu.CDBStr(strCode + "%");
-                    dstData = dbu.GetSQLDataSet(strSql);
+                             " LIKE " + GlobalUtilities.Utilities.CDBStr(strCode + "%");
+                    dstData = DBUtilities.DBUtilities.GetSQLDataSet(strSql);
                     if (dstData.Tables[0].Rows.Count > 0)
                     {
                         strCode1 = dstData.Tables[0].Rows[0][strCodeColumnName].ToString();
@@ -1369,7 +1313,6 @@ namespace LANRAVO.CommonUtilities
                     break;
             }
             dstData = null;
-            dbu = null;
         }
         /// <summary>
         /// Select two item at one time with filter
@@ -1399,10 +1342,9 @@ namespace LANRAVO.CommonUtilities
         public void SelectTimesheetTypeUnClosed(TextBox txtCodeTextField, TextBox txtNameTextField, string strSelectCode, DateTime dtMonth)
         {
             string strSQLString = "";
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             // DATEDIFF in months equal to 0 keeps rows in the same calendar month as dtMonth. Rows
             // with a leave type above zero are left out.
-            strSQLString = "AND (t2.IsTimesheetClosed = 0 OR t2.IsTimesheetClosed IS NULL) AND (DATEDIFF(m, " + dbu.CDBDate(dtMonth) + ", t3.PayrollMonth)=0) AND (t1.LeaveTypeID IS NULL OR t1.LeaveTypeID <=0)";
+            strSQLString = "AND (t2.IsTimesheetClosed = 0 OR t2.IsTimesheetClosed IS NULL) AND (DATEDIFF(m, " + GlobalUtilities.Utilities.CDBDate(dtMonth) + ", t3.PayrollMonth)=0) AND (t1.LeaveTypeID IS NULL OR t1.LeaveTypeID <=0)";
             SelectTwoData(txtCodeTextField, txtNameTextField, strSelectCode, strSQLString);
         }
         /// <summary>
@@ -1411,10 +1353,9 @@ namespace LANRAVO.CommonUtilities
         public void SelectAdjustTypeTypeUnClosed(TextBox txtCodeTextField, TextBox txtNameTextField, string strSelectCode, DateTime dtDate)
         {
             string strSQLString = "";
-            DBUtilities.DBUtilities dbu = new DBUtilities.DBUtilities();
             // This keeps pay periods that are open and contain dtDate: StartDate is on or before
             // it and EndDate on or after it, so both ends count.
-            strSQLString = strSQLString + "AND (t2.IsPayrollClosed = 0 OR t2.IsPayrollClosed IS NULL) AND (DATEDIFF(d, " + dbu.CDBDate(dtDate) + ", t2.StartDate)<=0) AND (DATEDIFF(d, " + dbu.CDBDate(dtDate) + ", t2.EndDate)>=0)";
+            strSQLString = strSQLString + "AND (t2.IsPayrollClosed = 0 OR t2.IsPayrollClosed IS NULL) AND (DATEDIFF(d, " + GlobalUtilities.Utilities.CDBDate(dtDate) + ", t2.StartDate)<=0) AND (DATEDIFF(d, " + GlobalUtilities.Utilities.CDBDate(dtDate) + ", t2.EndDate)>=0)";
             SelectTwoData(txtCodeTextField, txtNameTextField, strSelectCode, strSQLString);
         }
         /// <summary>
