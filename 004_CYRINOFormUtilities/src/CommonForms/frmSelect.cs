@@ -9,7 +9,7 @@ namespace CYRINO.FormUtilities.CommonForms
 	/// <summary>
 	/// Pick-a-row dialog. The select code is the key (FormName) of a row of dbo.tblSharedInfo,
 	/// which gives the SQL to run (Filter appended, so it starts with " AND "), and the width and
-	/// heading of each column, comma separated; a width of 0 hides the column.
+	/// heading of each of its columns, comma separated; a width of 0 hides the column.
 	/// </summary>
 	public class frmSelect : System.Windows.Forms.Form
 	{
@@ -173,16 +173,21 @@ namespace CYRINO.FormUtilities.CommonForms
 			DataRow rowInfo = GetTable("SELECT SQLString, ColWidth, ColName FROM dbo.tblSharedInfo WHERE FormName = @FormName",
 				new SqlParameter[] { new SqlParameter("@FormName", SelectCode) }).Rows[0];
 			tblData = GetTable(rowInfo["SQLString"].ToString() + Filter, Parameters);
-			grdData.DataSource = tblData.DefaultView;
 			string[] arrWidth = rowInfo["ColWidth"].ToString().Split(',');
 			string[] arrName = rowInfo["ColName"].ToString().Split(',');
-			for (int i = 0; i < grdData.Columns.Count && i < arrWidth.Length; i++)
+			grdData.AutoGenerateColumns = false;
+			grdData.Columns.Clear();
+			for (int i = 0; i < tblData.Columns.Count; i++)
 			{
 				int iWidth = int.Parse(arrWidth[i]);
-				grdData.Columns[i].Visible = iWidth > 0;
-				if (iWidth > 0) grdData.Columns[i].Width = iWidth;
-				if (i < arrName.Length) grdData.Columns[i].HeaderText = arrName[i];
+				DataGridViewTextBoxColumn colData = new DataGridViewTextBoxColumn();
+				colData.DataPropertyName = tblData.Columns[i].ColumnName;
+				colData.HeaderText = arrName[i];
+				colData.Visible = iWidth > 0;
+				if (iWidth > 0) colData.Width = iWidth;
+				grdData.Columns.Add(colData);
 			}
+			grdData.DataSource = tblData.DefaultView;
 		}
 
 		private DataTable GetTable(string strSQL, SqlParameter[] arrParams)
