@@ -67,6 +67,22 @@ namespace ChessBank.Tests
         }
 
         [Fact]
+        public void KeysGoToTheLookupLibraryWithTheAdminKeysOff()
+        {
+            using (Program.MainApp = new frmMain())
+            {
+                Program.MainApp.Show();
+                MethodInfo onKeyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                var seen = Dialogs.Answer(() => onKeyDown.Invoke(Program.MainApp, new object[] { new KeyEventArgs(Keys.Control | Keys.Shift | Keys.F) }));
+                Assert.Equal("Form name: Hi, my name's frmMain. Have a nice day! OK", seen.Single());
+
+                seen = Dialogs.Answer(() => onKeyDown.Invoke(Program.MainApp, new object[] { new KeyEventArgs(Keys.Control | Keys.R) }));
+                Assert.Empty(seen);
+            }
+        }
+
+        [Fact]
         public void CaptionsStoredInLanguageDatAreApplied()
         {
             string sLanguage = System.IO.Path.Combine(Application.StartupPath, "Language.dat");
