@@ -90,6 +90,16 @@ namespace ChessBank.Tests
         }
 
         [Fact]
+        public void UpdateTopicReadsTheNewIDFromItsOwnBank()
+        {
+            var dal = new DALXiangqiBook(TestBank.Create());
+            TestBank.Create();
+            TestBank.Exec("INSERT INTO tblXiangqiBook(Topic) VALUES('Other'); INSERT INTO tblXiangqiBook(Topic) VALUES('Other too');");
+
+            Assert.Equal(1, dal.UpdateTopic(0, "Openings", 0));
+        }
+
+        [Fact]
         public void GetXiangqiBookListsTheDescendantsOfARootAndItsName()
         {
             var dal = new DALXiangqiBook(TestBank.Create());
@@ -135,6 +145,19 @@ namespace ChessBank.Tests
             Assert.Equal(new object[] { 2L, 102L }, TestBank.Query("SELECT TopicID, XiangqiID FROM tblXiangqiBookDetail").Rows.Cast<System.Data.DataRow>().SelectMany(r => new[] { r[0], r[1] }).ToArray());
             // A topic ID with no row has no path to read.
             Assert.Throws<NullReferenceException>(() => dal.DeleteTopic(42));
+        }
+    }
+
+    public class LinkFinderTests
+    {
+        [Fact]
+        public void EachAnchorGivesItsHrefAndItsLinkText()
+        {
+            var find = typeof(Program).Assembly.GetType("ChessBank.Classes.LinkFinder").GetMethod("Find");
+            var links = (System.Collections.Generic.List<LinkItem>)find.Invoke(null, new object[] {
+                "<p>Games: <a href=\"game.html?id=7\">Game seven</a>, <a class='x' href='quiz.html'>A\r\nquiz</a>.</p>" });
+
+            Assert.Equal(new[] { "game.html?id=7|Game seven", "quiz.html|A\r\nquiz" }, links.Select(l => l.Href + "|" + l.Text));
         }
     }
 

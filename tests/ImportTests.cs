@@ -13,7 +13,7 @@ namespace ChessBank.Tests
     /// </summary>
     public class ImportTests
     {
-        private static string Import(string sFolder, bool bPgn)
+        private static string Import(string sFolder, bool bPgn, Action<frmImportXiangqi> whileImporting = null)
         {
             TestBank.Create();
             string sLog = Path.Combine(Application.StartupPath, "ImportXiangqi.txt");
@@ -23,6 +23,14 @@ namespace ChessBank.Tests
                 frm.Show();
                 ((TextBox)frm.Controls.Find("txtFolder", true)[0]).Text = sFolder;
                 ((RadioButton)frm.Controls.Find(bPgn ? "rbtnPgn" : "rbtnCcf", true)[0]).Checked = true;
+                if (whileImporting != null)
+                {
+                    // A click that arrives while the first file is imported, as the folder loop lets it.
+                    Label lblDescription = (Label)frm.Controls.Find("lblDescription", true)[0];
+                    EventHandler once = null;
+                    once = (s, e) => { lblDescription.TextChanged -= once; frm.BeginInvoke(new Action(() => whileImporting(frm))); };
+                    lblDescription.TextChanged += once;
+                }
                 var seen = Dialogs.Answer(() => ((Button)frm.Controls.Find("btnOK", true)[0]).PerformClick());
                 Assert.Single(seen);
                 return seen[0] + "\n" + (File.Exists(sLog) ? File.ReadAllText(sLog) : "");
@@ -42,6 +50,20 @@ namespace ChessBank.Tests
                 new[] { "FirstPlayer", "SecondPlayer", "MoveList", "Result", "Event", "Round", "PlayDate" }.Select(c => rows[0][c]).ToArray());
             Assert.Equal(new object[] { "Nguyen C", "Pham D", "1. P7+1 p7+1 2. H8+7 h8+7", "D", "", "", "" },
                 new[] { "FirstPlayer", "SecondPlayer", "MoveList", "Result", "Event", "Round", "PlayDate" }.Select(c => rows[1][c]).ToArray());
+        }
+
+        [Fact]
+        public void ImportAndCancelAreOffWhileAFolderIsImported()
+        {
+            string sOut = Import(Path.Combine(TestBank.Dir, "Data", "ccf"), false, frm =>
+            {
+                ((Button)frm.Controls.Find("btnOK", true)[0]).PerformClick();
+                ((Button)frm.Controls.Find("btnCancel", true)[0]).PerformClick();
+                Assert.True(frm.Visible);
+            });
+
+            Assert.StartsWith("Import: Finished importing xiangqi games from .ccf folder", sOut);
+            Assert.Equal(2, TestBank.Query("SELECT * FROM tblXiangqi").Rows.Count);
         }
 
         [Fact]

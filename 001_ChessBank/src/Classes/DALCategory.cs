@@ -47,7 +47,7 @@ namespace ChessBank.Classes
 
 			oledbParameters[1].Value = iCategoryID;
 
-			AccessUtilities.ExecSQL(Program.ConnectionString, sSQL, oledbParameters);
+			AccessUtilities.ExecSQL(_ConnectionString, sSQL, oledbParameters);
 			oledbParameters = null;		
 		}
 
@@ -59,7 +59,7 @@ namespace ChessBank.Classes
 			sSQL = "DELETE FROM tblXiangqiQuizCategory " + 
 				" WHERE QuizID = " + iQuizID.ToString() + 
 				" AND CategoryID = " + iCategoryID.ToString();
-			AccessUtilities.ExecSQL(Program.ConnectionString, sSQL);
+			AccessUtilities.ExecSQL(_ConnectionString, sSQL);
 		}
 
 		public void DeleteGameCategory (int iGameID, int iCategoryID)
@@ -69,7 +69,7 @@ namespace ChessBank.Classes
 			sSQL = "DELETE FROM tblXiangqiCategory " + 
 				" WHERE XiangqiID = " + iGameID.ToString() + 
 				" AND CategoryID = " + iCategoryID.ToString();
-			AccessUtilities.ExecSQL(Program.ConnectionString, sSQL);
+			AccessUtilities.ExecSQL(_ConnectionString, sSQL);
 		}
 
 		public void DeleteCategory (int iID)
@@ -77,7 +77,7 @@ namespace ChessBank.Classes
 			// Only the category row is deleted here. Its quiz and game links in the link tables
 			// are left as they are.
 			string sSQL = "DELETE FROM tblCategory WHERE ID = " + iID.ToString();
-			AccessUtilities.ExecSQL(Program.ConnectionString, sSQL);		
+			AccessUtilities.ExecSQL(_ConnectionString, sSQL);		
 		}
 	}
 }

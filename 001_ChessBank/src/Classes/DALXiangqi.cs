@@ -72,11 +72,13 @@ namespace ChessBank.Classes
         /// </summary>
         public void Import01xq(string sURL)
         {
-            // DownloadString throws on network or HTTP errors. In that case Dispose below is
-            // skipped and nothing is inserted.
-            WebClient client = new WebClient();
-            string sContent = client.DownloadString(sURL);
-            client.Dispose();
+            // DownloadString throws on network or HTTP errors. In that case nothing is inserted;
+            // the using block still releases the client.
+            string sContent;
+            using (WebClient client = new WebClient())
+            {
+                sContent = client.DownloadString(sURL);
+            }
 
             string sEvent = "";
             string sRound = "";
@@ -260,9 +262,7 @@ namespace ChessBank.Classes
             oParam[0].Value = iID;
             oParam[1].Value = iCategoryID;
 
-            // This uses the program-wide connection string, not this instance's ConnectionString
-            // property.
-            AccessUtilities.ExecSQL(Program.ConnectionString, sSQL, oParam);
+            AccessUtilities.ExecSQL(ConnectionString, sSQL, oParam);
             oParam = null;
         }
         /// <summary>
@@ -271,9 +271,11 @@ namespace ChessBank.Classes
         /// </summary>
         public DataTable Get01xqGame(string sURL)
         {
-            WebClient client = new WebClient();
-            string sContent = client.DownloadString(sURL);
-            client.Dispose();
+            string sContent;
+            using (WebClient client = new WebClient())
+            {
+                sContent = client.DownloadString(sURL);
+            }
 
             string sEvent = "";
             string sRound = "";

@@ -70,7 +70,7 @@ namespace ChessBank.Classes
                     // The new ID is read back as the largest ID, which holds only while no other
                     // row is inserted in between.
                     sSQL = "SELECT MAX(ID) FROM tblXiangqiBook";
-                    DataSet ds = AccessUtilities.GetDataSet(Program.ConnectionString, sSQL);
+                    DataSet ds = AccessUtilities.GetDataSet(_ConnectionString, sSQL);
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                          iID = int.Parse(ds.Tables[0].Rows[0][0].ToString());

@@ -18,8 +18,8 @@ namespace ChessBank.Classes
      static class LinkFinder
      {
           /// <summary>
-          /// Returns one item per "&lt;a" opening tag, in document order, or an empty list when
-          /// there are none.
+          /// Returns one item per anchor, from its "&lt;a" opening tag to its closing tag, in
+          /// document order, or an empty list when there are none.
           /// </summary>
           public static List<LinkItem> Find(string file)
           {
@@ -27,15 +27,15 @@ namespace ChessBank.Classes
 
                // 1.
                // Find all matches in file.
-               MatchCollection m1 = Regex.Matches(file, @"(<a.*?>)", RegexOptions.Singleline);
+               MatchCollection m1 = Regex.Matches(file, @"(<a.*?>.*?</a>)", RegexOptions.Singleline);
 
 
                // 2.
                // Loop over each match.
                foreach (System.Text.RegularExpressions.Match m in m1)
                {
-                    // The lazy .*? ends each match at the first '>', and Singleline lets a tag
-                    // span several lines.
+                    // The lazy .*? ends the opening tag at its first '>' and the anchor at the
+                    // first "</a>"; Singleline lets an anchor span several lines.
                     string value = m.Groups[1].Value;
                     LinkItem i = new LinkItem();
 

@@ -284,6 +284,9 @@ namespace ChessBank.Forms
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
+			// The folder loops let clicks through (DoEvents), so Import and Cancel are off until
+			// the import ends; both import methods catch their own errors.
+			btnOK.Enabled = btnCancel.Enabled = false;
 			if (rbtnCcf.Checked)
 			{
 				ImportXiangqiCCF();
@@ -292,6 +295,7 @@ namespace ChessBank.Forms
 			{
 				ImportXiangqiQuizPGN();
 			}
+			btnOK.Enabled = btnCancel.Enabled = true;
 		}
 
 		/// <summary>
