@@ -110,10 +110,18 @@ namespace ChessBank.Tests
             var txtName = new TextBox();
             cu.SearchOnKeyUp("dbo.tblCountry", "CountryID", "CountryCode", "CountryName", txtCode, txtName, new KeyEventArgs(Keys.J));
             Assert.Equal(new object[] { "JP", "4", "Japan", 1, 1 }, new object[] { txtCode.Text, txtCode.Tag, txtName.Text, txtCode.SelectionStart, txtCode.SelectionLength });
+            // Shift let go after the letter: the suggested suffix stays selected.
+            cu.SearchOnKeyUp("dbo.tblCountry", "CountryID", "CountryCode", "CountryName", txtCode, txtName, new KeyEventArgs(Keys.ShiftKey));
+            Assert.Equal(new object[] { "JP", 1, 1 }, new object[] { txtCode.Text, txtCode.SelectionStart, txtCode.SelectionLength });
 
             txtCode.Text = "F";
             cu.SearchOnKeyUp("dbo.tblCountry", "CountryID", "CountryCode", "CountryName", txtCode, txtName, new KeyEventArgs(Keys.Back));
             Assert.Equal(new[] { "F", "Japan" }, new[] { txtCode.Text, txtName.Text });
+
+            // A code that no row has: the last row's ID and name go.
+            txtCode.Text = "JPX";
+            cu.SearchOnKeyUp("dbo.tblCountry", "CountryID", "CountryCode", "CountryName", txtCode, txtName, new KeyEventArgs(Keys.X));
+            Assert.Equal(new object[] { "JPX", "", "" }, new object[] { txtCode.Text, txtCode.Tag, txtName.Text });
         }
 
         [Fact]

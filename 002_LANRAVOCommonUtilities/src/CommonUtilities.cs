@@ -363,6 +363,7 @@ namespace LANRAVO.CommonUtilities
                     txtTextField.Text = frm.ArrValue[1].ToString();
                 }
             }
+            frm.Dispose();
             frm = null;
 
         }
@@ -387,6 +388,7 @@ namespace LANRAVO.CommonUtilities
                     txtTextField.Text = frm.ArrValue[1].ToString();
                 }
             }
+            frm.Dispose();
             frm = null;
 
         }
@@ -410,6 +412,7 @@ namespace LANRAVO.CommonUtilities
                     txtNameTextField.Text = frm.ArrValue[2].ToString();
                 }
             }
+            frm.Dispose();
             frm = null;
         }
         /// <summary>
@@ -449,6 +452,7 @@ namespace LANRAVO.CommonUtilities
                     else { dtpTo.Checked = false; }
                 }
             }
+            frm.Dispose();
             frm = null;
         }
         /// <summary>
@@ -913,6 +917,7 @@ namespace LANRAVO.CommonUtilities
                     arrValue = frm.ArrValue;
                 }
             }
+            frm.Dispose();
             frm = null;
             // Null means nothing was picked.
             return arrValue;
@@ -936,6 +941,7 @@ namespace LANRAVO.CommonUtilities
                     arrValue = frm.ArrValue;
                 }
             }
+            frm.Dispose();
             frm = null;
             return arrValue;
         }
@@ -1219,10 +1225,13 @@ namespace LANRAVO.CommonUtilities
 
             DataSet dstData = null;
             // Editing and navigation keys are skipped so that Back or Delete can remove a
-            // suggested suffix without it being filled in again at once.
+            // suggested suffix without it being filled in again at once; so is Shift, whose key
+            // up may come after the letter's.
             switch (e.KeyCode)
             {
                 case Keys.Back:
+                    break;
+                case Keys.ShiftKey:
                     break;
                 case Keys.Left:
                     break;
@@ -1241,7 +1250,7 @@ namespace LANRAVO.CommonUtilities
                     // Table and column names are put into the SQL text as given, so callers must
                     // pass real identifiers; only the typed code goes through CDBStr.
                     strSql = "SELECT TOP 1 "+strIDColumnName+" ,"+strCodeColumnName+" FROM " + strTableName + " WHERE " + strCodeColumnName +
-                             " LIKE " + GlobalUtilities.Utilities.CDBStr(strCode + "%");
+                             " LIKE " + GlobalUtilities.Utilities.CDBStr(strCode.Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]") + "%");
                     dstData = DBUtilities.DBUtilities.GetSQLDataSet(strSql);
                     // When nothing matches, the text box keeps what the user typed and its Tag is
                     // not changed.
@@ -1279,6 +1288,8 @@ namespace LANRAVO.CommonUtilities
             {
                 case Keys.Back:
                     break;
+                case Keys.ShiftKey:
+                    break;
                 case Keys.Left:
                     break;
                 case Keys.Right:
@@ -1294,7 +1305,7 @@ namespace LANRAVO.CommonUtilities
                 default:
                     strCode = txtCode.Text;
                     strSql = "SELECT TOP 1 " + strIDColumnName + " ," + strCodeColumnName + " ," + strNameColumnName + " FROM " + strTableName + " WHERE " + strCodeColumnName +
-                             " LIKE " + GlobalUtilities.Utilities.CDBStr(strCode + "%");
+                             " LIKE " + GlobalUtilities.Utilities.CDBStr(strCode.Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]") + "%");
                     dstData = DBUtilities.DBUtilities.GetSQLDataSet(strSql);
                     if (dstData.Tables[0].Rows.Count > 0)
                     {
@@ -1309,6 +1320,12 @@ namespace LANRAVO.CommonUtilities
                         txtName.Text = dstData.Tables[0].Rows[0][strNameColumnName].ToString();
                         txtCode.SelectionStart = strCode.Length;
                         txtCode.SelectionLength = strCode2.Length;
+                    }
+                    else
+                    {
+                        // No row has the typed code, so no ID or name belongs to it.
+                        txtCode.Tag = "";
+                        txtName.Text = "";
                     }
                     break;
             }
@@ -1334,6 +1351,7 @@ namespace LANRAVO.CommonUtilities
                     txtNameTextField.Text = frm.ArrValue[2].ToString();
                 }
             }
+            frm.Dispose();
             frm = null;
         }
         /// <summary>
@@ -1384,6 +1402,7 @@ namespace LANRAVO.CommonUtilities
                 // stored. An indexer with a row or column out of range throws.
                 grdvw[col_Index, row_Index].Value = frm.Value.ToString(dateTimeFormat);
             }
+            frm.Dispose();
             frm = null;
         }
 	}
