@@ -47,8 +47,7 @@ namespace ChessBank.Tests
 
             Assert.Equal("Endgames", AccessUtilities.GetScalar(sCnn, "SELECT CategoryName FROM tblCategory WHERE ID = 2"));
             Assert.Equal("2", AccessUtilities.GetScalar(sCnn, "qryCategoryCount", null));
-            // No row: ExecuteScalar gives null, which the call does not guard.
-            Assert.Throws<NullReferenceException>(() => AccessUtilities.GetScalar(sCnn, "SELECT CategoryName FROM tblCategory WHERE ID = 3"));
+            Assert.Equal("", AccessUtilities.GetScalar(sCnn, "SELECT CategoryName FROM tblCategory WHERE ID = 3"));
         }
 
         [Fact]

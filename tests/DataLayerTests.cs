@@ -143,8 +143,9 @@ namespace ChessBank.Tests
 
             Assert.Equal("1:Openings:0:/,2:Flank openings:1:/1/", Topics());
             Assert.Equal(new object[] { 2L, 102L }, TestBank.Query("SELECT TopicID, XiangqiID FROM tblXiangqiBookDetail").Rows.Cast<System.Data.DataRow>().SelectMany(r => new[] { r[0], r[1] }).ToArray());
-            // A topic ID with no row has no path to read.
-            Assert.Throws<NullReferenceException>(() => dal.DeleteTopic(42));
+            // A topic ID with no row deletes nothing.
+            dal.DeleteTopic(42);
+            Assert.Equal("1:Openings:0:/,2:Flank openings:1:/1/", Topics());
         }
     }
 

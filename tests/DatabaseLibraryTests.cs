@@ -88,6 +88,26 @@ namespace ChessBank.Tests
         }
 
         [Fact]
+        public void AFailedCallGivesBackItsConnectionAndTheParameters()
+        {
+            // A pool of one connection: a call that kept its connection would leave the next one
+            // waiting until the timeout.
+            DBString.SQLPassword = ";Max Pool Size=1;Connect Timeout=2";
+            var param = new SqlParameter("@CountryID", 1);
+
+            Assert.Throws<SqlException>(() => DBUtilities.GetSQLScalar("SELECT * FROM dbo.tblNoSuchTable"));
+            Assert.Throws<SqlException>(() => DBUtilities.GetSQLScalar("dbo.spNoSuchProcedure", param));
+            Assert.Throws<SqlException>(() => DBUtilities.ExecSQL("UPDATE"));
+            Assert.Throws<SqlException>(() => DBUtilities.ExecSQL("dbo.spNoSuchProcedure", param));
+            Assert.Throws<SqlException>(() => DBUtilities.GetSQLDataReader("SELECT * FROM dbo.tblNoSuchTable"));
+            Assert.Throws<SqlException>(() => DBUtilities.GetSQLDataReader("SELECT * FROM dbo.tblNoSuchTable", CommandBehavior.Default));
+
+            Assert.Equal("", DBUtilities.GetSQLScalar("SELECT CityName FROM dbo.tblCity WHERE CityID = 0"));
+            // The parameter is free to go into another command.
+            new SqlCommand().Parameters.Add(param);
+        }
+
+        [Fact]
         public void DBString_LoadsTheExampleSettingsAndBuildsBothConnectionStrings()
         {
             DBString.LoadConfig(Path.Combine(TestBank.Dir, "HrLookup.xml"));

@@ -34,7 +34,17 @@ namespace CYRINO.DBUtilities
             cmd.Connection = cnn;
             // CloseConnection ties the connection's life to the reader: the caller must dispose
             // the reader or the connection stays open.
-            var dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            OleDbDataReader dr;
+            try
+            {
+                dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                // No reader holds the connection yet, so it is closed here.
+                cnn.Close();
+                throw;
+            }
             return dr;
         }
 
@@ -50,10 +60,17 @@ namespace CYRINO.DBUtilities
             cmd.CommandTimeout = 300;
 
             cmd.Connection = cnn;
-            // ExecuteScalar returns null when the query yields no rows, so ToString throws here; a
-            // DBNull first column gives an empty string instead.
-            var returnValue = cmd.ExecuteScalar().ToString();
-            cnn.Close();
+            // ExecuteScalar returns null when the query yields no rows; that and a DBNull first
+            // column both give an empty string.
+            string returnValue;
+            try
+            {
+                returnValue = System.Convert.ToString(cmd.ExecuteScalar());
+            }
+            finally
+            {
+                cnn.Close();
+            }
             return returnValue;
         }
 
@@ -79,11 +96,18 @@ namespace CYRINO.DBUtilities
                     cmd.Parameters.Add(cmdParameter);
                 }
             }
-            var returnValue = cmd.ExecuteScalar().ToString();
-            // Clearing detaches the caller's parameter objects so they can be added to another
-            // command; an OleDbParameter belongs to only one collection at a time.
-            cmd.Parameters.Clear();
-            cnn.Close();
+            string returnValue;
+            try
+            {
+                returnValue = System.Convert.ToString(cmd.ExecuteScalar());
+            }
+            finally
+            {
+                // Clearing detaches the caller's parameter objects so they can be added to
+                // another command; an OleDbParameter belongs to only one collection at a time.
+                cmd.Parameters.Clear();
+                cnn.Close();
+            }
             return returnValue;
         }
 
@@ -99,8 +123,14 @@ namespace CYRINO.DBUtilities
             cmd.CommandTimeout = 300;
 
             cmd.Connection = cnn;
-            cmd.ExecuteNonQuery();
-            cnn.Close();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                cnn.Close();
+            }
         }
 
 
@@ -126,9 +156,15 @@ namespace CYRINO.DBUtilities
                     cmd.Parameters.Add(cmdParameter);
                 }
             }
-            cmd.ExecuteNonQuery();
-            cmd.Parameters.Clear();
-            cnn.Close();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                cmd.Parameters.Clear();
+                cnn.Close();
+            }
         }
     }
 }

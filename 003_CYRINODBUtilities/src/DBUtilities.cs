@@ -42,7 +42,17 @@ namespace CYRINO.DBUtilities
             cmd.Connection = cnn;
             // The caller owns the returned reader and must dispose it; that is what releases the
             // connection.
-            var dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            SqlDataReader dr;
+            try
+            {
+                dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                // No reader holds the connection yet, so it is closed here.
+                cnn.Close();
+                throw;
+            }
             return dr;
         }
 
@@ -65,7 +75,17 @@ namespace CYRINO.DBUtilities
             cmd.Connection = cnn;
             // CloseConnection is always OR-ed in, so whatever behavior the caller passes, closing
             // the reader closes the connection.
-            var dr = cmd.ExecuteReader(cmbBehavior | CommandBehavior.CloseConnection);
+            SqlDataReader dr;
+            try
+            {
+                dr = cmd.ExecuteReader(cmbBehavior | CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                // No reader holds the connection yet, so it is closed here.
+                cnn.Close();
+                throw;
+            }
             return dr;
         }
 
@@ -81,8 +101,15 @@ namespace CYRINO.DBUtilities
             cmd.CommandTimeout = 300;
 
             cmd.Connection = cnn;
-            var returnValue = cmd.ExecuteScalar().ToString();
-            cnn.Close();
+            string returnValue;
+            try
+            {
+                returnValue = System.Convert.ToString(cmd.ExecuteScalar());
+            }
+            finally
+            {
+                cnn.Close();
+            }
             return returnValue;
         }
 
@@ -114,13 +141,19 @@ namespace CYRINO.DBUtilities
                     cmd.Parameters.Add(cmdParameter);
                 }
             }
-            // No result row makes ExecuteScalar return null and ToString throw; a DBNull value
-            // becomes an empty string.
-            var returnValue = cmd.ExecuteScalar().ToString();
-            // Clearing releases the caller's SqlParameter objects so they can be reused on another
-            // command; a parameter can sit in only one collection.
-            cmd.Parameters.Clear();
-            cnn.Close();
+            // No result row (null) and a DBNull value both become an empty string.
+            string returnValue;
+            try
+            {
+                returnValue = System.Convert.ToString(cmd.ExecuteScalar());
+            }
+            finally
+            {
+                // Clearing releases the caller's SqlParameter objects so they can be reused on
+                // another command; a parameter can sit in only one collection.
+                cmd.Parameters.Clear();
+                cnn.Close();
+            }
             return returnValue;
         }
 
@@ -142,8 +175,14 @@ namespace CYRINO.DBUtilities
             cmd.CommandTimeout = 300;
 
             cmd.Connection = cnn;
-            cmd.ExecuteNonQuery();
-            cnn.Close();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                cnn.Close();
+            }
         }
 
 
@@ -173,9 +212,15 @@ namespace CYRINO.DBUtilities
                     cmd.Parameters.Add(cmdParameter);
                 }
             }
-            cmd.ExecuteNonQuery();
-            cmd.Parameters.Clear();
-            cnn.Close();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                cmd.Parameters.Clear();
+                cnn.Close();
+            }
         }
 
 
