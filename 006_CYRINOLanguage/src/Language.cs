@@ -79,6 +79,7 @@ namespace CYRINO.Language
 
             frm.LoadLanguage();
             frm.ShowDialog();
+            frm.Dispose();
             frm = null;
         }
 
@@ -144,7 +145,7 @@ namespace CYRINO.Language
             }
 
             // Only menu items and buttons are handled. Button tooltips are collected as captions,
-            // while menu-item rows depend on the type test in the overload below.
+            // and menu items their text, nested items included, in the overload below.
             if (ts.Items.Count > 0)
             {
                 for (i = 0; i < ts.Items.Count; i++)
@@ -169,8 +170,7 @@ namespace CYRINO.Language
         {
             int i = 0;
             int iRow = -1;
-            if (tsMenuItem.GetType().Name == "StatusStrip" || tsMenuItem.GetType().Name == "ToolStrip" ||
-                tsMenuItem.GetType().Name == "MenuStrip")
+            if (tsMenuItem.GetType().Name == "ToolStripMenuItem")
             {
                 iRow = frm.dtLanguage.Rows.Add();
                 frm.dtLanguage[0, iRow].Value = tsMenuItem.Name;

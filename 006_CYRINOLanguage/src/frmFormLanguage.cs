@@ -52,13 +52,17 @@ namespace CYRINO.Language {
 
         /// <summary>
         /// Replace-all save: every stored row for this screen is deleted first, then one row is
-        /// inserted per grid row. Stored rows for controls no longer in the grid are dropped.
+        /// inserted per grid row. Stored rows for controls no longer in the grid are dropped. All
+        /// of it is one transaction, so a failed insert leaves the stored rows as they were.
         /// </summary>
         private void btnOK_Click(object sender, EventArgs e) {
+            var cnn = new OleDbConnection(sCnnString);
             try {
+                cnn.Open();
+                OleDbTransaction tr = cnn.BeginTransaction();
                 // Xoa FormName 
                 string query = "DELETE FROM tblLanguage WHERE FormName = ?";
-                ExecSQL(query, FormName);
+                ExecSQL(tr, query, FormName);
                 // Them text
                 var _with1 = dtLanguage;
                 for (int i = 0; i <= _with1.Rows.Count - 1; i++) {
@@ -68,12 +72,16 @@ namespace CYRINO.Language {
                         s = _with1[lcNewText, i].Value.ToString();
                     }
                     query = "INSERT INTO tblLanguage(FormName, ControlName, ControlText, ControlType) VALUES(?, ?, ?, ?)";
-                    ExecSQL(query, FormName, _with1[lcControlName, i].Value.ToString(), s, _with1[lcControlType, i].Value.ToString());
+                    ExecSQL(tr, query, FormName, _with1[lcControlName, i].Value.ToString(), s, _with1[lcControlType, i].Value.ToString());
                 }
+                tr.Commit();
                 // Save stays disabled until a cell value changes again.
                 btnOK.Enabled = false;
             } catch (Exception ex) {
                 Utilities.ShowMessageExclamation(ex.Message, "Error");
+            } finally {
+                // Closed before Commit, the connection rolls the delete back.
+                cnn.Dispose();
             }
         }
 
@@ -87,6 +95,7 @@ namespace CYRINO.Language {
                 e.Graphics.DrawString((e.RowIndex + 1).ToString(), Font, Brushes.Black, e.CellBounds, f);
                 e.Handled = true;
             }
+            f.Dispose();
         }
 
         #endregion
@@ -126,15 +135,14 @@ namespace CYRINO.Language {
             btnOK.Enabled = true;
         }
 
-        private void ExecSQL(string query, params object[] values) {
-            using (var cnn = new OleDbConnection(sCnnString))
-            using (var cmd = new OleDbCommand(query, cnn)) {
+        private void ExecSQL(OleDbTransaction tr, string query, params object[] values) {
+            using (var cmd = new OleDbCommand(query, tr.Connection)) {
+                cmd.Transaction = tr;
                 foreach (object v in values) {
                     // OleDb binds parameters by position, not by name, so the values must come in
                     // the same order as the "?" placeholders in the query.
                     cmd.Parameters.AddWithValue("?", v ?? DBNull.Value);
                 }
-                cnn.Open();
                 cmd.ExecuteNonQuery();
             }
         }

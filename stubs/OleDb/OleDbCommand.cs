@@ -27,6 +27,7 @@ namespace System.Data.OleDb
         public CommandType CommandType { get; set; }
         public int CommandTimeout { get; set; }
         public OleDbConnection Connection { get; set; }
+        public OleDbTransaction Transaction { get; set; }
         public OleDbParameterCollection Parameters { get; private set; }
 
         /// <summary>
@@ -43,7 +44,7 @@ namespace System.Data.OleDb
             }
             int iNext = 0;
             sSQL = Regex.Replace(sSQL, @"'(?:[^']|'')*'|@\w+|\?", m => m.Value.StartsWith("'") ? m.Value : "@p" + iNext++);
-            var cmd = new SqliteCommand(sSQL, Connection.Inner);
+            var cmd = new SqliteCommand(sSQL, Connection.Inner, Transaction == null ? null : Transaction.Inner);
             for (int i = 0; i < iNext && i < Parameters.Count; i++)
             {
                 cmd.Parameters.AddWithValue("@p" + i, Parameters[i].Value ?? DBNull.Value);

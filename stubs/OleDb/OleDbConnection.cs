@@ -52,6 +52,11 @@ namespace System.Data.OleDb
             Inner.Open();
         }
 
+        public OleDbTransaction BeginTransaction()
+        {
+            return new OleDbTransaction(this);
+        }
+
         public void Close()
         {
             if (Inner != null)
