@@ -125,10 +125,11 @@ namespace ChessBank.Tests
             CultureInfo ciOld = Thread.CurrentThread.CurrentCulture;
             try
             {
+                // The same text whatever the machine's culture puts first, the day or the month.
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
-                Assert.Equal("'2/12/2000'", Utilities.CDBDate(new DateTime(2000, 2, 12, 15, 30, 0)));
+                Assert.Equal("'20000212'", Utilities.CDBDate(new DateTime(2000, 2, 12, 15, 30, 0)));
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
-                Assert.Equal("'12/02/2000'", Utilities.CDBDate(new DateTime(2000, 2, 12)));
+                Assert.Equal("'20000212'", Utilities.CDBDate(new DateTime(2000, 2, 12)));
             }
             finally { Thread.CurrentThread.CurrentCulture = ciOld; }
             Assert.Equal(0, Utilities.CDBLNull(null));

@@ -43,26 +43,26 @@ namespace CYRINO.GlobalUtilities
         }
 
         /// <summary>
-        /// Convert a DateTime value to Sql string, the result will be like '2/12/2000';
+        /// Convert a DateTime value to Sql string, the result will be like '20000212';
         /// </summary>
         /// <param name="dtValue"></param>
         /// <returns></returns>
         public static string CDBDate(DateTime dtValue)
         {
-            // ToShortDateString follows the current culture, so the text depends on the machine.
-            // 12 February 2000 gives '2/12/2000' under en-US but '12/02/2000' under en-GB. The
+            // yyyyMMdd is read the same way by SQL Server whatever its language or date format,
+            // and is written the same on every machine: 12 February 2000 gives '20000212'. The
             // time part is dropped.
-            return "'" + dtValue.ToShortDateString() + "'";
+            return "'" + dtValue.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + "'";
         }
 
         /// <summary>
-        /// Convert object(number) values to double value. if value is null, then return 0
+        /// Convert object(number) values to double value. if value is null or DBNull, then return 0
         /// </summary>
         /// <param name="oValue"></param>
         /// <returns></returns>
         public static double CDBLNull(Object oValue)
         {
-            if (oValue != null)
+            if (oValue != null && oValue != DBNull.Value)
                 return System.Convert.ToDouble(oValue);
             else return 0;
         }

@@ -162,11 +162,12 @@ namespace SqlServerStub
             if (v == null || v is DBNull) return false;
             if (v is DateTime) { d = (DateTime)v; return true; }
             var s = Convert.ToString(v, CultureInfo.InvariantCulture);
-            return DateTime.TryParse(s, CultureInfo.CurrentCulture, DateTimeStyles.None, out d)
+            return DateTime.TryParseExact(s, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out d)
+                || DateTime.TryParse(s, CultureInfo.CurrentCulture, DateTimeStyles.None, out d)
                 || DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out d);
         }
 
-        /// <summary>T-SQL's DATEDIFF for months (m) and days (d); dates as text in the culture or ISO form.</summary>
+        /// <summary>T-SQL's DATEDIFF for months (m) and days (d); dates as text: yyyyMMdd, the culture's or ISO form.</summary>
         [SqliteFunction(Name = "DATEDIFF", Arguments = 3, FuncType = FunctionType.Scalar)]
         class DateDiff : SqliteFunction
         {
