@@ -51,6 +51,7 @@ namespace CYRINO.FormUtilities
                // check for null.
                arrRes = frmNew.ArrValue;
             }
+            frmNew.Dispose();
             return arrRes;
         }
         public static void SelectOneData(string strSelectCode, TextBox txtTextBox)
@@ -66,6 +67,7 @@ namespace CYRINO.FormUtilities
                 txtTextBox.Tag = arrRes[0].ToString();
                 txtTextBox.Text = arrRes[1].ToString();
             }
+            frmNew.Dispose();
             arrRes = null;
         }
         public static void SelectTwoData(string strSelectCode, TextBox txtTextBox1, TextBox txtTextBox2)
@@ -80,6 +82,7 @@ namespace CYRINO.FormUtilities
                 txtTextBox1.Text = arrRes[1].ToString();
                 txtTextBox2.Text = arrRes[2].ToString();
             }
+            frmNew.Dispose();
             arrRes = null;
         }
     }
