@@ -1,6 +1,5 @@
 // Replacement for System.Data.OleDb's transaction (stand-in for the Access database engine): a
 // SQLite transaction on the connection's file. Only the members this program calls.
-using System;
 using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
