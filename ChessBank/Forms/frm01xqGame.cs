@@ -146,7 +146,7 @@ namespace ChessBank.Forms
 		private void frm01xqGame_Load(object sender, System.EventArgs e)
 		{
 			//Apply style
-			Program.ApplyStyle((Form) this);
+			Program.ApplyStyle(this);
 			//Application Language
 			Program.ChangeLanguage(this);
 		}

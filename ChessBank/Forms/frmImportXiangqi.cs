@@ -443,7 +443,7 @@ namespace ChessBank.Forms
 			cmbCategory.SelectedIndex = 0;
 
 			//Apply style
-			Program.ApplyStyle((Form) this);
+			Program.ApplyStyle(this);
 			//Application Language
 			Program.ChangeLanguage(this);
 		}
