@@ -64,15 +64,14 @@ namespace CYRINO.Language {
                 string query = "DELETE FROM tblLanguage WHERE FormName = ?";
                 ExecSQL(tr, query, FormName);
                 // Them text
-                var _with1 = dtLanguage;
-                for (int i = 0; i <= _with1.Rows.Count - 1; i++) {
+                for (int i = 0; i <= dtLanguage.Rows.Count - 1; i++) {
                     string s = "";
                     // An empty New text cell is stored as an empty string, not as null.
-                    if (_with1[lcNewText, i].Value != null) {
-                        s = _with1[lcNewText, i].Value.ToString();
+                    if (dtLanguage[lcNewText, i].Value != null) {
+                        s = dtLanguage[lcNewText, i].Value.ToString();
                     }
                     query = "INSERT INTO tblLanguage(FormName, ControlName, ControlText, ControlType) VALUES(?, ?, ?, ?)";
-                    ExecSQL(tr, query, FormName, _with1[lcControlName, i].Value.ToString(), s, _with1[lcControlType, i].Value.ToString());
+                    ExecSQL(tr, query, FormName, dtLanguage[lcControlName, i].Value.ToString(), s, dtLanguage[lcControlType, i].Value.ToString());
                 }
                 tr.Commit();
                 // Save stays disabled until a cell value changes again.
@@ -118,11 +117,10 @@ namespace CYRINO.Language {
                 }
 
                 if (dic.Count >0) {
-                    var _with2 = dtLanguage;
-                    for (int i = 0; i <= _with2.Rows.Count - 1; i++) {
+                    for (int i = 0; i <= dtLanguage.Rows.Count - 1; i++) {
                         string s = "";
-                        if (dic.TryGetValue(_with2[lcControlName, i].Value.ToString(), out s)) {
-                            _with2[lcNewText, i].Value = s;
+                        if (dic.TryGetValue(dtLanguage[lcControlName, i].Value.ToString(), out s)) {
+                            dtLanguage[lcNewText, i].Value = s;
                         }
                     }
                 }

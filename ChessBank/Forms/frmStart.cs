@@ -144,7 +144,6 @@ namespace ChessBank.Forms {
 		#region Form Events
 		private void frmXiangqis_KeyDown(object sender, KeyEventArgs e) {
 
-			Keys key_pressed = e.KeyCode;
 			Program.FormKeyDown(sender, e, this);
 		}
 
