@@ -50,9 +50,9 @@ namespace ChessBank.Forms {
 			this.Name = "frmStart";
 			this.Text = "Start page";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-			this.Activated += new System.EventHandler(this.frmXiangqis_Activated);
-			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmXiangqis_FormClosing);
-			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmXiangqis_KeyDown);
+			this.Activated += new System.EventHandler(this.frmStart_Activated);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmStart_FormClosing);
+			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmStart_KeyDown);
 			this.ResumeLayout(false);
 
 		}
@@ -118,7 +118,7 @@ namespace ChessBank.Forms {
 		/// the other pages. When none remain, the strip is hidden and the toolbar buttons are
 		/// switched off. TabPag and TabCtrl must both be set before the form closes.
 		/// </summary>
-		private void frmXiangqis_FormClosing(object sender, FormClosingEventArgs e) {
+		private void frmStart_FormClosing(object sender, FormClosingEventArgs e) {
 			_TabPag.Dispose();
 			if(!_TabCtrl.HasChildren) {
 				_TabCtrl.Visible = false;
@@ -130,7 +130,7 @@ namespace ChessBank.Forms {
 		/// Brings this form's page forward and shows the strip again if closing the last page hid
 		/// it.
 		/// </summary>
-		private void frmXiangqis_Activated(object sender, EventArgs e) {
+		private void frmStart_Activated(object sender, EventArgs e) {
 
 			_TabCtrl.SelectedTab = this.TabPag;
 			if(!_TabCtrl.Visible) _TabCtrl.Visible = true;
@@ -142,7 +142,7 @@ namespace ChessBank.Forms {
 
 		#endregion
 		#region Form Events
-		private void frmXiangqis_KeyDown(object sender, KeyEventArgs e) {
+		private void frmStart_KeyDown(object sender, KeyEventArgs e) {
 
 			Program.FormKeyDown(sender, e, this);
 		}
