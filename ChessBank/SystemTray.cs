@@ -105,7 +105,7 @@ namespace ChessBank
 			this.notify.DoubleClick += new System.EventHandler(this.notify_DoubleClick);
 
 			// fire up the main window
-			frm.ShowDialog();
+			frm.Show();
 		}
 
 		/// <summary>

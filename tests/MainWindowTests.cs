@@ -105,21 +105,28 @@ namespace ChessBank.Tests
             }
         }
 
+        private static T TrayField<T>(SystemTray tray, string sName)
+        {
+            return (T)typeof(SystemTray).GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tray);
+        }
+
+        private static void Choose(SystemTray tray, string sItem)
+        {
+            TrayField<ContextMenu>(tray, "cmNotify").MenuItems.Cast<MenuItem>().Single(m => m.Text == sItem).PerformClick();
+        }
+
         [Fact]
         public void ClosingTheMainWindowLeavesTheTrayAndRestoreBringsANewWindow()
         {
             SystemTray tray = null;
-            var seen = Dialogs.Answer(() => tray = new SystemTray());
-            Assert.StartsWith("ChessBank", seen.Single());
+            Dialogs.Answer(() => tray = new SystemTray());
             frmMain first = Program.MainApp;
-            Assert.True(first.IsDisposed || !first.Visible);
-
-            var menu = (ContextMenu)typeof(SystemTray).GetField("cmNotify", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tray);
-            var notify = (NotifyIcon)typeof(SystemTray).GetField("notify", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tray);
+            Assert.True(first.Visible);
             try
             {
-                first.Dispose();
-                menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Restore").PerformClick();
+                first.Close();
+                Assert.True(first.IsDisposed);
+                Choose(tray, "Restore");
                 Assert.NotSame(first, Program.MainApp);
                 Assert.True(Program.MainApp.Visible);
                 Assert.Equal("Start page", ((TabControl)Program.MainApp.Controls["tabForms"]).TabPages[0].Text);
@@ -127,8 +134,29 @@ namespace ChessBank.Tests
             finally
             {
                 Program.MainApp.Dispose();
-                notify.Dispose();
+                TrayField<NotifyIcon>(tray, "notify").Dispose();
             }
+        }
+
+        [Fact]
+        public void ExitFromTheTrayWithTheMainWindowOpenEndsTheTraysLoop()
+        {
+            SystemTray tray = null;
+            // A modal main window would hold the constructor, and Exit would end only its loop.
+            Assert.Empty(Dialogs.Answer(() => tray = new SystemTray()));
+            frmMain main = Program.MainApp;
+            bool bEndedByExit = true;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                // A second tick means Exit left the loop running: end it so the test fails, not hangs.
+                timer.Tick += (s, e) => { if (main.IsDisposed) { bEndedByExit = false; tray.ExitThread(); } else Choose(tray, "Exit"); };
+                timer.Start();
+                Application.Run(tray);
+            }
+            // Exit posts a second quit message: a throwaway dialog takes it, not the next test's.
+            Dialogs.Answer(() => new Form().ShowDialog());
+            Assert.True(bEndedByExit);
+            Assert.True(main.IsDisposed);
         }
     }
 }
